@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameplaySettings : MonoBehaviour
+{
+	private void Start()
+	{
+		Cursor.lockState = CursorLockMode.Locked;
+	}
+}
