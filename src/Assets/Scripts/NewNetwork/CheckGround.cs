@@ -34,4 +34,14 @@ public class CheckGround : MonoBehaviour
     {
         count--;
     }
+
+    private void OnEnable()
+    {
+        input.Enable();
+    }
+
+    private void OnDisable()
+    {
+        input.Disable();
+    }
 }
