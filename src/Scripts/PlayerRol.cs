@@ -133,7 +133,7 @@ public class PlayerRol : NetworkBehaviour
     }
     private void SetRol(string oldCode, string newCode)
     {
-        char solve = newCode[connId];
+        char solve = newCode[connId % newCode.Length];
         switch (solve)
         {
             case '0':

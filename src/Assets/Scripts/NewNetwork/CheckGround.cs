@@ -32,7 +32,8 @@ public class CheckGround : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        count--;
+        if (count > 0)
+            count--;
     }
 
     private void OnEnable()

@@ -3,7 +3,7 @@ using UnityEngine.InputSystem;
 
 public class MouseLook : MonoBehaviour
 {
-    float sens = 15f;
+    float sens = 0.3f;
 
     InputActions input;
 
@@ -45,8 +45,8 @@ public class MouseLook : MonoBehaviour
             return;
 
         //Rotate object
-        float mouseX = Mouse.current.delta.x.ReadValue() * sens * Time.deltaTime;
-        float mouseY = Mouse.current.delta.y.ReadValue() * sens * Time.deltaTime;
+        float mouseX = Mouse.current.delta.x.ReadValue() * sens;
+        float mouseY = Mouse.current.delta.y.ReadValue() * sens;
 
         if (!pm.isObject)
         {

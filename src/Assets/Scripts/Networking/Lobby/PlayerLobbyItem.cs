@@ -89,4 +89,9 @@ public class PlayerLobbyItem : NetworkBehaviour
     {
         connId = connectionToClient.connectionId;
     }
+
+    void OnDestroy()
+    {
+        transform.parent.GetComponent<PlayerLobbyList>().playerList.Remove(this);
+    }
 }
