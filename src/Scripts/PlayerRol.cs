@@ -36,7 +36,7 @@ public class PlayerRol : NetworkBehaviour
     public bool IsProp => isProp;
     void OnEnable()
     {
-        nm = Mirror.NetworkManager.singleton.transform.GetComponent<MyNetworkManager>();
+        nm = NetworkManager.singleton.transform.GetComponent<MyNetworkManager>();
     }
     void Start()
     {
@@ -83,9 +83,9 @@ public class PlayerRol : NetworkBehaviour
     {
         if (isClientOnly && codeRol == string.Empty)
         {
-            var solver = FindObjectsOfType<PlayerRol>();
-            if (solver.Length != nm.numPlayers) { return; }
-            foreach (var item in solver)
+            var playerRoles = FindObjectsOfType<PlayerRol>();
+            if (playerRoles.Length != nm.numPlayers) { return; }
+            foreach (var item in playerRoles)
             {
                 if (item.codeRol == string.Empty) { break; }
                 CmdGenerateCode(item.codeRol);
@@ -101,7 +101,7 @@ public class PlayerRol : NetworkBehaviour
 
     public string GenerateCode()
     {
-        List<string> solvers = new()
+        List<string> roleCodes = new()
     {
         "0",  // Prop
         "01",
@@ -109,9 +109,9 @@ public class PlayerRol : NetworkBehaviour
         "0011",
         "00011"
     };
-        string solve = solvers[Mirror.NetworkManager.singleton.numPlayers - 1];
-        solve = solve.ShuffleStr();
-        return solve;
+        string roleCode = roleCodes[NetworkManager.singleton.numPlayers - 1];
+        roleCode = roleCode.ShuffleStr();
+        return roleCode;
     }
 
     [Command]
@@ -133,8 +133,8 @@ public class PlayerRol : NetworkBehaviour
     }
     private void SetRol(string oldCode, string newCode)
     {
-        char solve = newCode[connId % newCode.Length];
-        switch (solve)
+        char role = newCode[connId % newCode.Length];
+        switch (role)
         {
             case '0':
                 isProp = true;
