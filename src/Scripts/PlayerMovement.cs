@@ -79,7 +79,7 @@ public class PlayerMovement : NetworkBehaviour
         transform.Rotate(v);
     }
 
-    void ChangeColliderDimensions(Vector3 old, Vector3 news)
+    void ChangeColliderDimensions(Vector3 oldValue, Vector3 newValue)
     {
         m_collider.size = colliderDimensions;
         m_collider.center = new Vector3(m_collider.center.x, m_collider.size.y / 2, m_collider.center.z);

@@ -14,7 +14,7 @@ public class MouseLook : MonoBehaviour
 
     public float xRotation, yRotation;
 
-    bool islocalPlayer;
+    bool isLocalPlayer;
 
     bool isRotating = false;
 
@@ -35,13 +35,13 @@ public class MouseLook : MonoBehaviour
 
     private void Start()
     {
-        islocalPlayer = pm.isLocalPlayer;
+        isLocalPlayer = pm.isLocalPlayer;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (!islocalPlayer)
+        if (!isLocalPlayer)
             return;
 
         //Rotate object
