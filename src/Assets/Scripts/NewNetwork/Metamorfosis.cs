@@ -47,11 +47,9 @@ public class Metamorfosis : NetworkBehaviour
         {
             Object obj = hit.transform.GetComponent<Object>();
 
-            float Lat = obj.latitude;
-
             colliderDimensions = obj.colliderDimensions;
 
-            ChangeLatitude(camParent.gameObject, Lat);
+            ChangeLatitude(camParent.gameObject, obj.latitude);
            
             InstantiateVFX(obj);
 
