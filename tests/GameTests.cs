@@ -6,7 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
     // Starts the built host, types the commands, and returns all it printed.
     static string Play(params string[] commands)
